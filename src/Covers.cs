@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Covers : MonoBehaviour
+{
+    public void PlayClick()
+    {
+        YYSingleton<GameData>.Instance._GameManagers.PlayClick();
+    }
+
+    public void ExitClick()
+    {
+        Application.Quit();
+    }
+}
