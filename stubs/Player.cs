@@ -145,7 +145,7 @@ public static class Player
     {
         string[] w = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var v = new float[w.Length];
-        bool numbers = Enumerable.Range(1, w.Length - 1).All(i => float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out v[i]));
+        bool numbers = w.Length > 0 && Enumerable.Range(1, w.Length - 1).All(i => float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out v[i]));
         int frames = 1;
         switch (w.Length == 0 ? "" : w[0] + " " + (w.Length - 1))
         {
