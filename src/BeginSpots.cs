@@ -3,16 +3,16 @@ using UnityEngine.EventSystems;
 
 public class BeginSpots : MonoBehaviour,IPointerDownHandler, IPointerUpHandler
 {
-    public Pssssc _Pssssc;
+    public JoinSpots _JoinSpots;
 
     private int[] _posIA = new int[2];
 
     /// <summary>
-    /// ia holds the grid position of this dot, passed on to Pssssc when a line starts here.
+    /// ia holds the grid position of this dot, passed on to JoinSpots when a line starts here.
     /// </summary>
-    public void OnBeginSpots(Pssssc pssssc,int[] ia)
+    public void OnBeginSpots(JoinSpots joinSpots,int[] ia)
     {
-        _Pssssc = pssssc;
+        _JoinSpots = joinSpots;
         _posIA = ia;
     }
 
@@ -31,12 +31,12 @@ public class BeginSpots : MonoBehaviour,IPointerDownHandler, IPointerUpHandler
 
     private void CreateLine()
     {
-        _Pssssc.CreateLine(transform.localPosition,_posIA,false);
+        _JoinSpots.CreateLine(transform.localPosition,_posIA,false);
     }
 
     private void RemoveLine()
     {
-        _Pssssc.RemoveLine();
+        _JoinSpots.RemoveLine();
     }
 
 }

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class BySpots : MonoBehaviour,IPointerEnterHandler
 {
-    public Pssssc _Pssssc;
+    public JoinSpots _JoinSpots;
 
     private bool _isEnter = false;
 
@@ -29,9 +29,9 @@ public class BySpots : MonoBehaviour,IPointerEnterHandler
         _isEnter = bl;
     }
 
-    public void OnBySpots(Pssssc pssssc, int[] ia)
+    public void OnBySpots(JoinSpots joinSpots, int[] ia)
     {
-        _Pssssc = pssssc;
+        _JoinSpots = joinSpots;
         _posIA = ia;
     }
 
@@ -55,10 +55,10 @@ public class BySpots : MonoBehaviour,IPointerEnterHandler
         }
         _isEnter = false;
         _isPlay = false;
-        // The dot image is hidden and handed to Pssssc so it can be restored later.
+        // The dot image is hidden and handed to JoinSpots so it can be restored later.
         transform.GetComponent<UnityEngine.UI.Image>().enabled = false;
-        _Pssssc.AddBySpotImg(transform.GetComponent<UnityEngine.UI.Image>());
-        _Pssssc.CreateLine(transform.localPosition, this, _posIA);
+        _JoinSpots.AddBySpotImg(transform.GetComponent<UnityEngine.UI.Image>());
+        _JoinSpots.CreateLine(transform.localPosition, this, _posIA);
     }
 
 }

@@ -2,13 +2,13 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The level screen: the dots are joined first (Pssssc), then the parts assembled (Battles).
+/// The level screen: the dots are joined first (JoinSpots), then the parts assembled (Battles).
 /// </summary>
 public class Passs : MonoBehaviour
 {
     public Battles _Battles;
 
-    public Pssssc _Pssssc;
+    public JoinSpots _JoinSpots;
 
     public GameObject _Turn;
 
@@ -33,8 +33,8 @@ public class Passs : MonoBehaviour
         _TipsImg.gameObject.SetActive(false);
         SetLFBtn();
         _Battles.gameObject.SetActive(false);
-        _Pssssc.gameObject.SetActive(true);
-        _Pssssc.OnPssssc(this);
+        _JoinSpots.gameObject.SetActive(true);
+        _JoinSpots.OnJoinSpots(this);
     }
 
     /// <summary>
@@ -42,7 +42,7 @@ public class Passs : MonoBehaviour
     /// </summary>
     public void OnBattle()
     {
-        _Pssssc.gameObject.SetActive(false);
+        _JoinSpots.gameObject.SetActive(false);
         _Battles.gameObject.SetActive(true);
         _Battles.OnBattle(this);
     }

@@ -94,11 +94,11 @@ public static class Player
         var passs = managers._Passs = Add(game.transform, "Level", typeof(Passs)).GetComponent<Passs>();
         passs._RoleAnims = Enumerable.Range(0, 4).Select(i => Add(passs.transform, "Role" + i)).ToArray();
         passs.PlayRoleAnim(-1);
-        passs._Pssssc = Add(passs.transform, "Pssssc", typeof(Pssssc)).GetComponent<Pssssc>();
-        passs._Pssssc._Spots = Add(passs._Pssssc.transform, "Spots").transform;
-        passs._Pssssc._BeginSpot = beginSpot;
-        passs._Pssssc._BySpot = bySpot;
-        passs._Pssssc._Line = line;
+        passs._JoinSpots = Add(passs.transform, "JoinSpots", typeof(JoinSpots)).GetComponent<JoinSpots>();
+        passs._JoinSpots._Spots = Add(passs._JoinSpots.transform, "Spots").transform;
+        passs._JoinSpots._BeginSpot = beginSpot;
+        passs._JoinSpots._BySpot = bySpot;
+        passs._JoinSpots._Line = line;
         var battles = passs._Battles = Add(passs.transform, "Battles", typeof(Battles)).GetComponent<Battles>();
         battles._CombinationO = Add(battles.transform, "Combination").transform;
         battles._AssemblyImgs = new[] { "Part1", "Part2" }.Select(n => Add(battles._CombinationO, n, typeof(Image)).transform).ToArray();

@@ -13,7 +13,7 @@ using Xunit;
 /// </summary>
 public class GameTests
 {
-    private const string Spots = "Level/Pssssc/Spots/#";
+    private const string Spots = "Level/JoinSpots/Spots/#";
 
     private const string Parts = "Level/Battles/Combination/";
 
@@ -92,7 +92,7 @@ public class GameTests
         Run("click Cover/Play");
         Assert.Equal(13, Find("Map/CheckBtns").transform.childCount);
         Run("click Map/CheckBtns/#2/Img1");
-        Assert.True(Find("Level/Pssssc").activeSelf);
+        Assert.True(Find("Level/JoinSpots").activeSelf);
         Assert.Equal(3, Data._currPassV);
     }
 
@@ -127,10 +127,10 @@ public class GameTests
         Assert.False(Get<Image>(Spots + 2).enabled);
         Assert.Equal(100f, Find(Spots + 11).transform.localPosition.x);
         Run("up " + Spots + 0);
-        Assert.Equal(9, Find("Level/Pssssc/Spots").transform.childCount);
+        Assert.Equal(9, Find("Level/JoinSpots/Spots").transform.childCount);
         Assert.True(Get<Image>(Spots + 2).enabled && Get<Image>(Spots + 4).enabled);
         Draw();
-        Assert.False(Find("Level/Pssssc").activeSelf);
+        Assert.False(Find("Level/JoinSpots").activeSelf);
         Assert.True(Find("Level/Battles").activeSelf);
     }
 
@@ -186,7 +186,7 @@ public class GameTests
         Run("click Level/Battles/TipsImg", "click Level/L");
         Assert.False(Find("Level/Battles/TipsImg").activeSelf);
         Assert.Equal(1, Data._currPassV);
-        Assert.True(Find("Level/Pssssc").activeSelf);
+        Assert.True(Find("Level/JoinSpots").activeSelf);
     }
 
     [Fact]

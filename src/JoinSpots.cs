@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// The dots drawn at the start of a level: a line from the begin dot must pass every other dot,
 /// each time to a grid neighbour of the dot it comes from.
 /// </summary>
-public class Pssssc : MonoBehaviour
+public class JoinSpots : MonoBehaviour
 {
     public Transform _Spots;
 
@@ -41,7 +41,7 @@ public class Pssssc : MonoBehaviour
     /// <summary>
     /// A new level starts the drawing over.
     /// </summary>
-    public void OnPssssc(Passs passs)
+    public void OnJoinSpots(Passs passs)
     {
         _Passs = passs;
         _isOver = false;
