@@ -98,7 +98,7 @@ public class Checks : MonoBehaviour
     private void LoadCheckBtn()
     {
         _CheckOs = new List<CheckOs>();
-        int aa = -1;
+        int rabbitIndex = -1;
         // _clearanceCkeck counts cleared levels: markers below it are cleared (2), the one at it
         // is playable (1), later ones locked (0).
         for (int i = 0; i < YYSingleton<GameData>.Instance._maxPass; i++)
@@ -116,7 +116,7 @@ public class Checks : MonoBehaviour
             else if(i == YYSingleton<GameData>.Instance._clearanceCkeck)
             {
                 checkV = 1;
-                aa = i;
+                rabbitIndex = i;
             }
             temp.OnCheck(i, checkV, this);
         }
@@ -125,18 +125,18 @@ public class Checks : MonoBehaviour
         {
             // After all levels are cleared, the rabbit is only shown on return from a level,
             // starting at the level it left from.
-            if (aa == -1 && _isCome)
+            if (rabbitIndex == -1 && _isCome)
             {
-                aa = _beginCheckV;
+                rabbitIndex = _beginCheckV;
                 Transform rabbit = Instantiate(_Rabbit, _CheckBtns).transform;
-                rabbit.localPosition = _checkPos[aa] + _cPos;
+                rabbit.localPosition = _checkPos[rabbitIndex] + _cPos;
                 _RabbitAnim = rabbit.Find("Tuzi").GetComponent<RabbitAnim>();
                 _RabbitAnim.OnRabbit(this);
             }
-            else if (aa != -1)
+            else if (rabbitIndex != -1)
             {
                 Transform rabbit = Instantiate(_Rabbit, _CheckBtns).transform;
-                rabbit.localPosition = _checkPos[aa] + _cPos;
+                rabbit.localPosition = _checkPos[rabbitIndex] + _cPos;
                 _RabbitAnim = rabbit.Find("Tuzi").GetComponent<RabbitAnim>();
                 _RabbitAnim.OnRabbit(this);
             }
