@@ -121,7 +121,7 @@ public class Checks : MonoBehaviour
             temp.OnCheck(i, checkV, this);
         }
         // At 12 no rabbit is created, since _checkPos2 has no further entries.
-        if (_beginCheckV != 12)
+        if (_beginCheckV != _checkPos2.Length)
         {
             // After all levels are cleared, the rabbit is only shown on return from a level,
             // starting at the level it left from.
