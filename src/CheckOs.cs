@@ -49,8 +49,7 @@ public class CheckOs : MonoBehaviour
             _Img1.sprite = Resources.Load("UI/pingzi02B", typeof(Sprite)) as Sprite;
             _Img1.raycastTarget = false;
             // Level pictures are numbered from 1: index 0 loads "Check/check1".
-            Sprite temp = Resources.Load("Check/check" + (_index + 1).ToString(), typeof(Sprite)) as Sprite;
-            _Img2.overrideSprite = temp;
+            _Img2.overrideSprite = Resources.Load("Check/check" + (_index + 1).ToString(), typeof(Sprite)) as Sprite;
             _Img2.enabled = true;
             _Btn1.gameObject.SetActive(true);
         }
