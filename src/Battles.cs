@@ -259,30 +259,30 @@ public class Battles : MonoBehaviour
     /// </summary>
     private IEnumerator IE_CombinationImgAnim1()
     {
-        CanvasGroup _alpha = _CombinationImg.transform.GetComponent<CanvasGroup>();
-        while(_alpha.alpha > 0)
+        CanvasGroup canvasGroup = _CombinationImg.transform.GetComponent<CanvasGroup>();
+        while(canvasGroup.alpha > 0)
         {
-            _alpha.alpha -= 0.3f;
+            canvasGroup.alpha -= 0.3f;
             yield return 0;
         }
-        while (_alpha.alpha < 1)
+        while (canvasGroup.alpha < 1)
         {
-            _alpha.alpha += 0.3f;
+            canvasGroup.alpha += 0.3f;
             yield return 0;
         }
-        while (_alpha.alpha > 0)
+        while (canvasGroup.alpha > 0)
         {
-            _alpha.alpha -= 0.3f;
+            canvasGroup.alpha -= 0.3f;
             yield return 0;
         }
-        while (_alpha.alpha < 1)
+        while (canvasGroup.alpha < 1)
         {
-            _alpha.alpha += 0.3f;
+            canvasGroup.alpha += 0.3f;
             yield return 0;
         }
-        while (_alpha.alpha > 0)
+        while (canvasGroup.alpha > 0)
         {
-            _alpha.alpha -= 0.1f;
+            canvasGroup.alpha -= 0.1f;
             yield return 0;
         }
         // The stage advances only after the fade-out, so the next picture loads while it is
@@ -294,10 +294,10 @@ public class Battles : MonoBehaviour
 
     private IEnumerator IE_CombinationImgAnim2()
     {
-        CanvasGroup _alpha = _CombinationImg.transform.GetComponent<CanvasGroup>();
-        while (_alpha.alpha < 1)
+        CanvasGroup canvasGroup = _CombinationImg.transform.GetComponent<CanvasGroup>();
+        while (canvasGroup.alpha < 1)
         {
-            _alpha.alpha += 0.1f;
+            canvasGroup.alpha += 0.1f;
             yield return 0;
         }
         // InitUI runs before Load because InitUI parks the parts and disables the handles that

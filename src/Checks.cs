@@ -177,20 +177,20 @@ public class Checks : MonoBehaviour
 
     private IEnumerator IE_PlayCheckAnim()
     {
-        CanvasGroup _alpha = _CheckOs[_beginCheckV].GetComponent<CanvasGroup>();
+        CanvasGroup canvasGroup = _CheckOs[_beginCheckV].GetComponent<CanvasGroup>();
         yield return new WaitForSeconds(1);
-        while (_alpha.alpha > 0)
+        while (canvasGroup.alpha > 0)
         {
-            _alpha.alpha -= 0.1f;
+            canvasGroup.alpha -= 0.1f;
             yield return 0;
         }
         _CheckOs[_beginCheckV].transform.localPosition = _checkPos2[_beginCheckV];
         _CheckOs[_beginCheckV].transform.localRotation = Quaternion.Euler(new Vector3(0, 0, _angle[_beginCheckV]));
         _CheckOs[_beginCheckV].GetComponent<FloatingObj>().enabled = true;
         _CheckOs[_beginCheckV].Load(2);
-        while (_alpha.alpha < 1)
+        while (canvasGroup.alpha < 1)
         {
-            _alpha.alpha += 0.1f;
+            canvasGroup.alpha += 0.1f;
             yield return 0;
         }
         // Repeats until the rabbit reaches the latest cleared level, 1 second apart.
